@@ -212,17 +212,18 @@ namespace UnityEngine
 			Load(0);
 		}
 
-		// One frame: the events of the frame (a key held, a button tapped, a trigger), then Update, Invoke, physics and a level load.
+		// One frame: the events of the frame (a key held, a button tapped, a trigger), then Update, the Awake and Start of
+		// scripts switched on, Invoke, physics and a level load.
 		public static void Frame(KeyCode? key = null, Action events = null)
 		{
 			Time.deltaTime = Time.timeScale / 60f;
 			Time.time += Time.deltaTime;
 			Input.current = key;
 			events?.Invoke();
-			Begin();
 			foreach (var script in Live())
 				if (script.started && script.gameObject.activeInHierarchy)
 					script.Call("Update");
+			Begin();
 			foreach (var invoke in invokes.Where(i => i.due <= Time.time + 1e-6).ToList())
 			{
 				invokes.Remove(invoke);

@@ -24,9 +24,10 @@ public abstract class GameTest : IDisposable
 		Console.SetOut(output);
 	}
 
-	// The game's static fields start as in a new process, then the app launches at level 0 (and goes to another).
+	// The game's static fields start as in a new process, then the app launches at level 0 (and goes to another), where one frame runs.
 	protected void Launch(int level = 0, params string[] prefs)
 	{
+		output.GetStringBuilder().Clear();
 		foreach (var (field, value) in firstValues)
 			field.SetValue(null, value);
 		File.WriteAllLines(prefsFile, prefs);
@@ -36,8 +37,10 @@ public abstract class GameTest : IDisposable
 			Application.LoadLevel(level);
 			Engine.Frame();
 		}
+		Engine.Frame();
 	}
 
+	// What the game printed since it launched.
 	protected string Said { get { return output.ToString(); } }
 
 	// Runs the commands and returns what the game printed meanwhile.
@@ -52,6 +55,11 @@ public abstract class GameTest : IDisposable
 	protected static GameObject Find(string name)
 	{
 		return Engine.Objects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).First();
+	}
+
+	protected static string TextOf(string name)
+	{
+		return Find(name).GetComponent<UnityEngine.UI.Text>().text;
 	}
 
 	protected static T Script<T>()

@@ -115,9 +115,10 @@ public class MainMenuTests : GameTest
 		Launch();
 		var coin = Find("Coin").transform;
 		Assert.Equal("FirstPiece", coin.parent.name);
-		Run("wait 1");
 		var first = Find("FirstPiece").transform;
-		Assert.Equal(-2.8f, first.position.y, 2);
+		var height = first.position.y;
+		Run("wait 1");
+		Assert.Equal(2.8f, height - first.position.y, 2); // falling 1 a second, moving down 0.03 a frame
 		Assert.NotEqual(Quaternion.identity, first.rotation);
 		Assert.NotEqual(Quaternion.identity, coin.localRotation);
 		Run("hit Respawn");
