@@ -85,9 +85,10 @@ public static class Host
 			Console.WriteLine("nothing tagged " + tag + " in this level");
 			return;
 		}
+		var collider = thing.GetComponent<Collider>();
 		foreach (var message in new[] { "OnTriggerEnter", "OnTriggerExit" })
 			foreach (var o in Engine.Objects.Where(o => o.activeInHierarchy).ToList())
-				o.SendMessage(message, thing.GetComponent<Collider>());
+				o.SendMessage(message, collider);
 	}
 
 	static void Show()
