@@ -141,8 +141,12 @@ namespace UnityEngine
 			file = path;
 			keys.Clear();
 			if (File.Exists(path))
-				foreach (var line in File.ReadAllLines(path).Where(l => l.Contains('=')))
-					keys[line.Substring(0, line.LastIndexOf('='))] = int.Parse(line.Substring(line.LastIndexOf('=') + 1));
+				foreach (var line in File.ReadAllLines(path))
+				{
+					var equals = line.LastIndexOf('=');
+					if (equals > 0)
+						keys[line.Substring(0, equals)] = int.Parse(line.Substring(equals + 1));
+				}
 		}
 
 		public static int GetInt(string key, int defaultValue = 0)

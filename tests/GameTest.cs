@@ -62,11 +62,6 @@ public abstract class GameTest : IDisposable
 		return Find(name).GetComponent<UnityEngine.UI.Text>().text;
 	}
 
-	protected static T Script<T>()
-	{
-		return Engine.Objects.Select(o => o.GetComponent<T>()).First(s => s != null);
-	}
-
 	protected static int Pref(string key)
 	{
 		return PlayerPrefs.GetInt(key, -1);
