@@ -41,7 +41,10 @@ public static class Host
 		switch (words[0])
 		{
 		case "key":
-			Engine.Frame(Enum.Parse<KeyCode>(argument, true));
+			var keyAndSeconds = argument.Split(' ', 2);
+			var keyFrames = keyAndSeconds.Length > 1 ? Math.Round(double.Parse(keyAndSeconds[1], CultureInfo.InvariantCulture) * 60) : 1;
+			for (var frame = 0; frame < keyFrames && !Engine.quit; frame++)
+				Engine.Frame(Enum.Parse<KeyCode>(keyAndSeconds[0], true), null, frame > 0);
 			break;
 		case "tap":
 			Engine.Frame(null, () => Tap(argument));
@@ -59,7 +62,7 @@ public static class Host
 		case "":
 			break;
 		default:
-			Console.WriteLine("commands: key NAME, tap SCRIPT.METHOD, hit TAG, wait SECONDS, show");
+			Console.WriteLine("commands: key NAME [SECONDS], tap SCRIPT.METHOD, hit TAG, wait SECONDS, show");
 			break;
 		}
 	}

@@ -58,7 +58,7 @@ public class BallsSelection : MonoBehaviour {
 	void Update () {
 
 		CoinsText.text=""+CoinsCount;
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			LoadImage.gameObject.SetActive(true);
 			Application.LoadLevel(0);

@@ -212,13 +212,14 @@ namespace UnityEngine
 			Load(0);
 		}
 
-		// One frame: the events of the frame (a key held, a button tapped, a trigger), then Update, the Awake and Start of
-		// scripts switched on, Invoke, physics and a level load.
-		public static void Frame(KeyCode? key = null, Action events = null)
+		// One frame: the events of the frame (a key down or held on from the frame before, a button tapped, a trigger),
+		// then Update, the Awake and Start of scripts switched on, Invoke, physics and a level load.
+		public static void Frame(KeyCode? key = null, Action events = null, bool held = false)
 		{
 			Time.deltaTime = Time.timeScale / 60f;
 			Time.time += Time.deltaTime;
 			Input.current = key;
+			Input.held = held;
 			events?.Invoke();
 			foreach (var script in Live())
 				if (script.started && script.gameObject.activeInHierarchy)

@@ -96,14 +96,16 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape, N, S, C, L, D, Space, K, P, LeftArrow, RightArrow }
 
-	// A key is down for the one frame that the host runs with it.
+	// A key is down for the frames that the host runs with it; it goes down on the first of them, unless held on.
 	public static class Input
 	{
 		internal static KeyCode? current;
+		internal static bool held;
 
 		public static bool GetKey(KeyCode key) { return current == key; }
-		public static bool GetKeyDown(KeyCode key) { return current == key; }
+		public static bool GetKeyDown(KeyCode key) { return current == key && !held; }
 		public static bool GetKey(string name) { return current?.ToString().ToLowerInvariant() == name; }
+		public static bool GetKeyDown(string name) { return GetKey(name) && !held; }
 	}
 
 	public static class Application

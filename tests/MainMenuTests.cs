@@ -27,10 +27,10 @@ public class MainMenuTests : GameTest
 	{
 		Launch(0, "TotalGBadges=3", "TotalSBadges=12", "TotalBBadges=150");
 		var said = Run("tap MainMenuFunctions.Info", "tap MainMenuFunctions.InfoCloseMethod", "tap MainMenuFunctions.Medals",
-			"tap MainMenuFunctions.MedalsCloseMethod", "key Escape", "tap MainMenuFunctions.QuitCloseMethod");
+			"tap MainMenuFunctions.MedalsCloseMethod", "key Escape 0.5", "tap MainMenuFunctions.QuitCloseMethod");
 		foreach (var clip in new[] { "InfoAnim", "InfoClose", "MedalsAnim", "MedalsClose", "QuitAnim", "QuitClose" })
-			Assert.Contains("clip played: " + clip, said);
-		Assert.Contains("ad shown: interstitial", said);
+			Assert.Single(said.Split('\n'), l => l == "clip played: " + clip);
+		Assert.Single(said.Split('\n'), l => l == "ad shown: interstitial");
 		Assert.Equal(new[] { " 3", " 12", "150" }, new[] { "GBadgeTxt", "SBadgeTxt", "BBadgeTxt" }.Select(t => Find(t).GetComponent<Text>().text));
 		Run("tap MainMenuFunctions.Quit");
 		Assert.True(Engine.quit);

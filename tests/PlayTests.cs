@@ -240,7 +240,8 @@ public class PlayTests : GameTest
 		Run("tap UIFUNCTIONS.ThemeSelection");
 		Assert.Equal(6, Application.loadedLevel);
 		Launch(1);
-		Assert.Contains("ad shown: video\nlevel 6 loaded", Run("key Escape"));
+		Assert.Contains("ad shown: video\nlevel 6 loaded", Run("key Escape 0.1"));
+		Assert.Equal(6, Application.loadedLevel);
 	}
 
 	[Fact]

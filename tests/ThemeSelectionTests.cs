@@ -28,7 +28,7 @@ public class ThemeSelectionTests : GameTest
 	[Fact]
 	public void BackButtonsAndEscapeLoadTheBallShop()
 	{
-		foreach (var back in new[] { "tap Animations.MainMenu", "tap UIFUNCTIONS.BallsMenu", "key Escape" })
+		foreach (var back in new[] { "tap Animations.MainMenu", "tap UIFUNCTIONS.BallsMenu", "key Escape 0.1" })
 		{
 			Launch(6);
 			Run(back);

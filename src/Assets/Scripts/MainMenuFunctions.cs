@@ -81,7 +81,7 @@ public class MainMenuFunctions : MonoBehaviour
 			AdsPanel=false;
 			FreeCoins.gameObject.SetActive(false);
 		}
-		if (Input.GetKey("escape"))
+		if (Input.GetKeyDown("escape"))
 		{
 			int NoAds = PlayerPrefs.GetInt("NoAds",0);
 			

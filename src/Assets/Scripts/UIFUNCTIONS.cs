@@ -55,7 +55,7 @@ public class UIFUNCTIONS : MonoBehaviour {
     // Update is called once per frame
     void Update ()
     {
-        if(Input.GetKey(KeyCode.Escape))
+        if(Input.GetKeyDown(KeyCode.Escape))
         {
           
             int free = PlayerPrefs.GetInt("NoAds", 0);
