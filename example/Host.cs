@@ -42,7 +42,7 @@ public static class Host
 		{
 		case "key":
 			var keyAndSeconds = argument.Split(' ', 2);
-			var keyFrames = keyAndSeconds.Length > 1 ? Math.Round(double.Parse(keyAndSeconds[1], CultureInfo.InvariantCulture) * 60) : 1;
+			var keyFrames = keyAndSeconds.Length > 1 ? Frames(keyAndSeconds[1]) : 1;
 			for (var frame = 0; frame < keyFrames && !Engine.quit; frame++)
 				Engine.Frame(Enum.Parse<KeyCode>(keyAndSeconds[0], true), null, frame > 0);
 			break;
@@ -53,7 +53,7 @@ public static class Host
 			Engine.Frame(null, () => Hit(argument));
 			break;
 		case "wait":
-			for (var frames = Math.Round(double.Parse(argument, CultureInfo.InvariantCulture) * 60); frames > 0 && !Engine.quit; frames--)
+			for (var frames = Frames(argument); frames > 0 && !Engine.quit; frames--)
 				Engine.Frame();
 			break;
 		case "show":
@@ -65,6 +65,12 @@ public static class Host
 			Console.WriteLine("commands: key NAME [SECONDS], tap SCRIPT.METHOD, hit TAG, wait SECONDS, show");
 			break;
 		}
+	}
+
+	// The frames of that many seconds of game time, 60 a second.
+	static double Frames(string seconds)
+	{
+		return Math.Round(double.Parse(seconds, CultureInfo.InvariantCulture) * 60);
 	}
 
 	// Calls a public method of the level's script, as its button would, with the method's default argument.
