@@ -40,7 +40,7 @@ public class ObjectPoolerScript : MonoBehaviour {
 			pooledObjectsType1 = new List<GameObject>();
 			for(int i = 0; i < pooledAmountType1; i++)
 			{
-				GameObject obj = (GameObject)Instantiate(pooledObjectType1);
+				GameObject obj = Instantiate(pooledObjectType1);
 				obj.SetActive(false);
 				pooledObjectsType1.Add(obj);
 			}
@@ -51,7 +51,7 @@ public class ObjectPoolerScript : MonoBehaviour {
             pooledObjectsType2 = new List<GameObject>();
             for (int i = 0; i < pooledAmountType2; i++)
             {
-                GameObject obj = (GameObject)Instantiate(pooledObjectType2);
+                GameObject obj = Instantiate(pooledObjectType2);
                 obj.SetActive(false);
                 pooledObjectsType2.Add(obj);
             }
@@ -62,7 +62,7 @@ public class ObjectPoolerScript : MonoBehaviour {
             pooledObjectsType3 = new List<GameObject>();
             for (int i = 0; i < pooledAmountType3; i++)
             {
-                GameObject obj = (GameObject)Instantiate(pooledObjectType3);
+                GameObject obj = Instantiate(pooledObjectType3);
                 obj.SetActive(false);
                 pooledObjectsType3.Add(obj);
             }
@@ -73,7 +73,7 @@ public class ObjectPoolerScript : MonoBehaviour {
             pooledObjectsType4 = new List<GameObject>();
             for (int i = 0; i < pooledAmountType4; i++)
             {
-                GameObject obj = (GameObject)Instantiate(pooledObjectType4);
+                GameObject obj = Instantiate(pooledObjectType4);
                 obj.SetActive(false);
                 pooledObjectsType4.Add(obj);
             }
@@ -84,7 +84,7 @@ public class ObjectPoolerScript : MonoBehaviour {
             pooledObjectsType5 = new List<GameObject>();
             for (int i = 0; i < pooledAmountType5; i++)
             {
-                GameObject obj = (GameObject)Instantiate(pooledObjectType5);
+                GameObject obj = Instantiate(pooledObjectType5);
                 obj.SetActive(false);
                 pooledObjectsType5.Add(obj);
             }
@@ -103,7 +103,7 @@ public class ObjectPoolerScript : MonoBehaviour {
 		}
 		if(willGrow)
 		{
-			GameObject obj = (GameObject) Instantiate(pooledObjectType1);
+			GameObject obj = Instantiate(pooledObjectType1);
 			pooledObjectsType1.Add(obj);
 			return obj;
 		}
@@ -120,7 +120,7 @@ public class ObjectPoolerScript : MonoBehaviour {
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObjectType2);
+            GameObject obj = Instantiate(pooledObjectType2);
             pooledObjectsType2.Add(obj);
             return obj;
         }
@@ -137,7 +137,7 @@ public class ObjectPoolerScript : MonoBehaviour {
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObjectType3);
+            GameObject obj = Instantiate(pooledObjectType3);
             pooledObjectsType3.Add(obj);
             return obj;
         }
@@ -154,7 +154,7 @@ public class ObjectPoolerScript : MonoBehaviour {
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObjectType4);
+            GameObject obj = Instantiate(pooledObjectType4);
             pooledObjectsType4.Add(obj);
             return obj;
         }
@@ -171,7 +171,7 @@ public class ObjectPoolerScript : MonoBehaviour {
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObjectType5);
+            GameObject obj = Instantiate(pooledObjectType5);
             pooledObjectsType5.Add(obj);
             return obj;
         }
