@@ -277,14 +277,14 @@ public class BallsSelection : MonoBehaviour {
 	}
 	public void ShowUnityAd(string zone = "rewardedVideo"){
 		ShowOptions options = new ShowOptions ();
-		options.resultCallback = AdCallbackhanler;
+		options.resultCallback = AdCallbackHandler;
 		if(Advertisement.isReady(zone) && Advertisement.isInitialized)
 		{
 			Advertisement.Show (zone, options);
 			Advertisement.Initialize ("YOUR_UNITY_ADS_GAME_ID", false);
 		}
 	}
-	void AdCallbackhanler(ShowResult result){
+	void AdCallbackHandler(ShowResult result){
 		switch(result){
 		case ShowResult.Finished:
 			Debug.Log("Ad Finished. Rewarding player...");

@@ -323,7 +323,7 @@ public class InitializingScript : MonoBehaviour
 	public void SaveLife(string zone="rewardedVideo")
 	{
 		ShowOptions options =new ShowOptions();
-		options.resultCallback=AdCallbackhanler;
+		options.resultCallback=AdCallbackHandler;
 		
 		
 		//Check if ad is ready
@@ -333,7 +333,7 @@ public class InitializingScript : MonoBehaviour
 		}
 	}
 		
-	void AdCallbackhanler(ShowResult result)
+	void AdCallbackHandler(ShowResult result)
 	{
 		//check result of ad was shown
 		switch (result) {

@@ -98,7 +98,7 @@ public class MainMenuFunctions : MonoBehaviour
 	public void ShowUnityAd(string zone = "rewardedVideo")
 	{
 		ShowOptions options =new ShowOptions();
-		options.resultCallback=AdCallbackhanler;
+		options.resultCallback=AdCallbackHandler;
 		
 		
 		//Check if ad is ready
@@ -110,7 +110,7 @@ public class MainMenuFunctions : MonoBehaviour
 		}
 	}
 	
-	void AdCallbackhanler(ShowResult result)
+	void AdCallbackHandler(ShowResult result)
 	{
 		//check result of ad was shown
 		switch (result) {
