@@ -42,9 +42,10 @@ public static class Host
 		{
 		case "key":
 			var keyAndSeconds = argument.Split(' ', 2);
+			var key = Enum.Parse<KeyCode>(keyAndSeconds[0], true);
 			var keyFrames = keyAndSeconds.Length > 1 ? Frames(keyAndSeconds[1]) : 1;
 			for (var frame = 0; frame < keyFrames && !Engine.quit; frame++)
-				Engine.Frame(Enum.Parse<KeyCode>(keyAndSeconds[0], true), null, frame > 0);
+				Engine.Frame(key, null, frame > 0);
 			break;
 		case "tap":
 			Engine.Frame(null, () => Tap(argument));
